@@ -1,0 +1,9 @@
+using System;
+
+namespace PingHistory
+{
+    public class TraceImportException : Exception
+    {
+        public TraceImportException(string message) : base(message) { }
+    }
+}
