@@ -709,10 +709,10 @@ namespace CollectorHub
             exception = exception ?? new Seldevel.ExceptionManagement.EmptySupportException();
             try
             {
-                // The exception is thrown and caught here so that the runtime fills in a stack
-                // trace before it is bundled. An exception created without ever being thrown has
-                // none.
-                throw exception;
+                // An exception created without ever being thrown has no stack trace, so it is
+                // thrown and caught here for the runtime to fill one in before it is bundled. One
+                // that was thrown already keeps its own.
+                if (exception.StackTrace == null) throw exception;
             }
             catch
             {

@@ -254,7 +254,7 @@ namespace PingHistory
             this.SampleCount = this.ReadCount();
             if (this.GroupCount > 0 && this.Groups[this.GroupCount - 1].EndIndex == 0)
             {
-                this.Groups[this.GroupCount - 1].EndIndex = this.SampleCount - 1;
+                this.Groups[this.GroupCount - 1].EndIndex = this.SampleCount;
             }
             this.Times = new List<DateTime>();
             if (this.Header.B() >= new decimal(231, 0, 0, false, 2))
@@ -506,7 +506,7 @@ namespace PingHistory
                     snapshot = store.b().A(snapshot, out known);
                     if (!known)
                     {
-                        snapshots.Add(snapshot.GetHashCode(), snapshot);
+                        snapshots[snapshot.GetHashCode()] = snapshot;
                     }
                 }
                 else
@@ -561,6 +561,10 @@ namespace PingHistory
             {
                 throw new Exception(Localization.AlertText.EA() + this.Metadata.TargetIP + Localization.AlertText.Ea());
             }
+            if (target == null)
+            {
+                throw new Exception(Localization.AlertText.Ec());
+            }
             if (target.m() != null && target.m().IPAddress != null && !target.m().IPAddress.Equals(ipaddress))
             {
                 throw new Exception(Localization.AlertText.EC());
@@ -569,10 +573,6 @@ namespace PingHistory
             if (progress != null)
             {
                 progress.CancelTokenSource.Token.ThrowIfCancellationRequested();
-            }
-            if (target == null)
-            {
-                throw new Exception(Localization.AlertText.Ec());
             }
             if (target.L())
             {

@@ -1,7 +1,7 @@
 using System.Runtime.InteropServices;
 namespace App.Resources {
   [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
-  internal class LookupTable {
+  internal partial class LookupTable {
     /// <summary>
     /// All texts sit back to back in this block with no separators or terminators. A text's
     /// boundaries exist only as the offset and length written in its getter. The array must be
@@ -44,6 +44,7 @@ namespace App.Resources {
       Cache[index] = text;
       return text;
     }
+    static string ReadText(int index, int offset, int length) => DecodeString(index, offset, length);
 
     /// <summary>
     /// Each getter returns the cached text if its slot is set, and otherwise decodes and fills the

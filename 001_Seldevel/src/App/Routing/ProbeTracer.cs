@@ -108,6 +108,10 @@ namespace App.Routing {
 
 		public void SendProbes(TimeSpan timerSkew, bool wasPaused, DateTime timerSetTime) {
 
+			// A task queued before Pause() starts no trace.
+			if (PauseNextTrace)
+				return;
+
 			try {
 
 				CollectorSettings settings = GetSettings();

@@ -7,6 +7,7 @@ using Seldevel.Settings;
 using Seldevel.Model;
 using Seldevel.Common;
 using MetaUI;
+using Jint;
 using Jint.Native;
 using A;
 using E;

@@ -1,0 +1,6 @@
+using MagHubShared;
+
+namespace App.Alerts
+{
+    public delegate void CloudConnectConfigHandler(CloudConnectConfigChangedArgs a);
+}

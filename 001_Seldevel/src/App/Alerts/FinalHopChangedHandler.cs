@@ -1,0 +1,4 @@
+namespace App.Alerts
+{
+    public delegate void FinalHopChangedHandler(string collectorID);
+}

@@ -1,0 +1,6 @@
+using Seldevel.ExceptionManagement;
+
+namespace App.Alerts
+{
+    public delegate void ServiceOptions(ExceptionBundle b);
+}

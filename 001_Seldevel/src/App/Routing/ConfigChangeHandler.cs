@@ -1,0 +1,4 @@
+namespace App.Routing
+{
+    public delegate void ConfigChangeHandler(Seldevel.Model.IConfigurationChangedArgs a);
+}

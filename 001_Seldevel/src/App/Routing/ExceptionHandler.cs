@@ -1,0 +1,6 @@
+using System;
+
+namespace App.Routing
+{
+    public delegate void ExceptionHandler(Exception ex);
+}

@@ -1,0 +1,4 @@
+namespace App.Routing
+{
+    public delegate void FinalHopHandler(Seldevel.Model.IFinalHopOnlyChangedArgs a);
+}

@@ -1,0 +1,4 @@
+namespace App.Routing
+{
+    public delegate void NextTraceStartedHandler(Seldevel.Model.INextTraceStartedEventArgs a);
+}

@@ -1,0 +1,4 @@
+namespace App.Routing
+{
+    public delegate void TraceCompleteHandler(Seldevel.Model.ITraceEventArgs a);
+}

@@ -1,0 +1,4 @@
+namespace App.Routing
+{
+    public delegate void TraceEventHandler(Seldevel.Model.ITraceEventArgs a);
+}

@@ -1,0 +1,4 @@
+namespace App.Routing
+{
+    public delegate void TraceIntervalHandler(Seldevel.Model.ITraceIntervalChangedArgs a);
+}

@@ -1,0 +1,4 @@
+namespace App.Routing
+{
+    public delegate void TraceReceivedHandler(Seldevel.Model.ITraceEventArgs a);
+}

@@ -1,0 +1,6 @@
+using System.Collections.Generic;
+
+namespace B
+{
+    public delegate void MasterDataRefreshCallback(List<string> sessionIds);
+}

@@ -1,0 +1,9 @@
+namespace PingHistory
+{
+    public class CollectorStateRegistry
+    {
+        public CollectorStateRegistry(bool flag)
+        {
+        }
+    }
+}

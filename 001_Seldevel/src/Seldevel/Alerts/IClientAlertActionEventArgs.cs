@@ -1,0 +1,6 @@
+namespace Seldevel.Alerts
+{
+    public interface IClientAlertActionEventArgs
+    {
+    }
+}

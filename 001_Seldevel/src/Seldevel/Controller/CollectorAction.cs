@@ -1,0 +1,11 @@
+namespace Seldevel.Controller
+{
+    public enum CollectorAction
+    {
+        Initialized,
+        Started,
+        Stopped,
+        Failed,
+        Removed
+    }
+}

@@ -1,0 +1,9 @@
+namespace Seldevel.Controller
+{
+    public enum CollectorMode
+    {
+        Standard,
+        Magneto,
+        Sentinel
+    }
+}

@@ -1,0 +1,10 @@
+namespace Seldevel.Controller
+{
+    public enum CollectorStatus
+    {
+        Uninitialized,
+        Running,
+        Paused,
+        AdminPaused
+    }
+}

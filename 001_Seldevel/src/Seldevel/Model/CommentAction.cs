@@ -1,0 +1,7 @@
+namespace Seldevel.Model
+{
+    public enum CommentAction
+    {
+        Create
+    }
+}

@@ -1,0 +1,4 @@
+namespace Seldevel.Model
+{
+    public delegate void Dq(float percent, string text);
+}

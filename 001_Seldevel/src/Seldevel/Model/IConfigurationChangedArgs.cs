@@ -1,0 +1,7 @@
+namespace Seldevel.Model
+{
+    public interface IConfigurationChangedArgs
+    {
+        string CollectorID { get; }
+    }
+}

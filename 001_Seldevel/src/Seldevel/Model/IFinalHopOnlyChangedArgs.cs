@@ -1,0 +1,7 @@
+namespace Seldevel.Model
+{
+    public interface IFinalHopOnlyChangedArgs
+    {
+        string CollectorID { get; }
+    }
+}

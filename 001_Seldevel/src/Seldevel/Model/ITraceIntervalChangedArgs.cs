@@ -1,0 +1,7 @@
+namespace Seldevel.Model
+{
+    public interface ITraceIntervalChangedArgs
+    {
+        string CollectorID { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Seldevel.Persistence
+{
+    public enum SessionPersistenceUpdateType
+    {
+        NewSessionPersisted,
+        SessionDeleted
+    }
+}

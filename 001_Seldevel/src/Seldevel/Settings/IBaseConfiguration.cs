@@ -1,0 +1,6 @@
+namespace Seldevel.Settings
+{
+    public interface IBaseConfiguration
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace B
+{
+    public delegate bool BoolFunc();
+}

@@ -1,0 +1,6 @@
+using System;
+
+namespace B
+{
+    public delegate void MainThreadInvoker(Action action);
+}

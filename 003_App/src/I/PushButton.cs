@@ -1,0 +1,35 @@
+using System;
+using AppKit;
+using App.HtmlView;
+
+namespace I
+{
+    internal class PushButton : NSButton, IControlView
+    {
+        private Action<NSControl> focusGained;
+        private Action<NSControl> focusLost;
+
+        public void A(Action<NSControl> clicked)
+        {
+            Activated += (sender, args) => clicked(this);
+        }
+
+        public override bool BecomeFirstResponder()
+        {
+            focusGained?.Invoke(this);
+            return true;
+        }
+
+        public override bool ResignFirstResponder()
+        {
+            focusLost?.Invoke(this);
+            return true;
+        }
+
+        NSControl IControlView.A() => this;
+
+        void IControlView.B(Action<NSControl> focusGained) => this.focusGained = focusGained;
+
+        void IControlView.A(Action<NSControl> focusLost) => this.focusLost = focusLost;
+    }
+}

@@ -1,0 +1,9 @@
+// Stands in for AppKit's NSCellStateValue (macOS).
+namespace AppKit
+{
+    public enum NSCellStateValue
+    {
+        Off,
+        On
+    }
+}

@@ -1,0 +1,9 @@
+// Stands in for AppKit's NSGraphicsContext (macOS).
+using Foundation;
+
+namespace AppKit
+{
+    public class NSGraphicsContext : NSObject
+    {
+    }
+}

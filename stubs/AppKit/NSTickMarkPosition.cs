@@ -1,0 +1,9 @@
+// Stands in for AppKit's NSTickMarkPosition (macOS).
+namespace AppKit
+{
+    public enum NSTickMarkPosition
+    {
+        Below,
+        Above
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for Foundation's NSDictionary (macOS).
+namespace Foundation
+{
+    public class NSDictionary : NSObject
+    {
+    }
+}

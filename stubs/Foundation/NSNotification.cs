@@ -1,0 +1,7 @@
+// Stands in for Foundation's NSNotification (macOS).
+namespace Foundation
+{
+    public class NSNotification : NSObject
+    {
+    }
+}

@@ -1,0 +1,13 @@
+// Stands in for Foundation's NSUrl (macOS).
+namespace Foundation
+{
+    public class NSUrl : NSObject
+    {
+        public NSUrl(string url)
+        {
+            AbsoluteString = url;
+        }
+
+        public string AbsoluteString { get; }
+    }
+}
