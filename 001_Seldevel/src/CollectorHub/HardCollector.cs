@@ -44,6 +44,11 @@ namespace CollectorHub
 
         private List<Alert> alerts = new List<Alert>();
 
+        /// <summary>
+        /// Held while the alerts evaluate a trace, so a stop waits for an evaluation under way.
+        /// </summary>
+        private readonly object alertLock = new object();
+
         private TimeSpan traceInterval;
 
         private string configId;
@@ -396,13 +401,16 @@ namespace CollectorHub
             this.tracer.Pause();
             this.status = newStatus;
 
-            foreach (Alert alert in this.alerts)
+            lock (this.alertLock)
             {
-                alert.Stop();
-                alert.Error -= this.OnAlertError;
-            }
+                foreach (Alert alert in this.alerts)
+                {
+                    alert.Stop();
+                    alert.Error -= this.OnAlertError;
+                }
 
-            this.alerts = new List<Alert>();
+                this.alerts = new List<Alert>();
+            }
             this.RaiseStatus(CollectorAction.Stopped, false);
         }
 
@@ -425,9 +433,12 @@ namespace CollectorHub
 
             this.TraceCompleteEvent?.Invoke(args);
 
-            foreach (Alert alert in this.alerts)
+            lock (this.alertLock)
             {
-                alert.NewTrace(args, sample);
+                foreach (Alert alert in this.alerts)
+                {
+                    alert.NewTrace(args, sample);
+                }
             }
         }
 
