@@ -10,8 +10,8 @@ namespace Tests
 {
     public class HtmlViewTests
     {
-        // The issue's page; tag idents follow page order: 1 text, 2 textarea, 3 checkbox,
-        // 4-5 radios, 6 button, 7 select, 8 range.
+        // A page of eight form controls; their tag idents follow page order: 1 text, 2 textarea,
+        // 3 checkbox, 4-5 radios, 6 button, 7 select, 8 range.
         private const string Page = @"<html><body>
 <input type=""text"" value=""Seldevel"">
 <textarea>First line</textarea>

@@ -27,8 +27,8 @@ namespace Tests
 
         private static double LocalTime(DateTime utc) => utc.AddMinutes(-TimeOffset).ToOADate();
 
-        // The layout of shared/gaps.md "Closing 3": header, then (compressed: zlib) metadata, CRC,
-        // groups, times, hops, comments and fractions.
+        // The layout that TraceImporter reads: header, then metadata, CRC, groups, times, hops, comments
+        // and latency fractions, zlib-compressed when the header says so.
         private static MemoryStream TraceFile(decimal version = 4.10m, bool compressed = false, uint crc = 0, int seriesCount = 3, int member = 2)
         {
             MemoryStream stream = new MemoryStream();

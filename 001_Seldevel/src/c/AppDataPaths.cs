@@ -25,8 +25,8 @@ namespace c
         }
 
         /// <summary>
-        /// The licensing part stores nothing in this folder (its service is a stand-in that always
-        /// refuses), so the mode is the unlicensed value.
+        /// Nothing in this program stores a licence mode in the app-data folder, so the mode is the
+        /// unlicensed value.
         /// </summary>
         public Seldevel.Licensing.LicenseStatusMode GetLastEffectiveMode()
         {
