@@ -125,9 +125,9 @@ namespace Tests
         }
 
         [Fact]
-        public void FailedSentinelTestGoesToTheErrorReporter()
+        public void FailedConfigurationTestsGoToTheErrorReporter()
         {
-            Show(@"<button onclick=""testSentinelConfig()"">S</button>", out var controls);
+            Show(@"<button onclick=""testSentinelConfig()"">S</button><button onclick=""testMagnetoConfig()"">M</button>", out var controls);
             f.AppServices.B().SentinelConfiguration = null;
             int applied = G.ConfigApplier.Applied.Count;
             var errors = new StringWriter();
@@ -136,6 +136,7 @@ namespace Tests
             try
             {
                 controls[0].PerformClick(null);
+                controls[1].PerformClick(null);
             }
             finally
             {
@@ -143,6 +144,7 @@ namespace Tests
             }
 
             Assert.Contains("no Sentinel configuration", errors.ToString());
+            Assert.Contains("no Magneto configuration", errors.ToString());
             Assert.Equal(applied, G.ConfigApplier.Applied.Count);
         }
     }

@@ -1,7 +1,7 @@
 // Stands in for the ping service's calls that test a cloud configuration and fetch the
 // auto-sentinel link. It records each request and answers from its input: a Magneto test gives
-// back the configuration it was given; the Sentinel test and the link give what the service was
-// set to hold, and fail when it holds nothing.
+// back the configuration it was given, and fails when given none; the Sentinel test and the link
+// give what the service was set to hold, and fail when it holds nothing.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -17,7 +17,7 @@ namespace f
         public Task<string> TestMagnetoConfiguration(string configuration)
         {
             Requests.Add(nameof(TestMagnetoConfiguration) + " " + configuration);
-            return Task.FromResult(configuration);
+            return Answer(configuration, "no Magneto configuration");
         }
 
         public Task<string> TestSentinelConfiguration()

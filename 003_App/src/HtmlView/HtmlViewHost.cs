@@ -76,8 +76,15 @@ namespace App.HtmlView
 
         private async void TestMagnetoConfig(String config)
         {
-            String result = await global::f.AppServices.B().TestMagnetoConfiguration(config);
-            global::G.ConfigApplier.A(result);
+            try
+            {
+                String result = await global::f.AppServices.B().TestMagnetoConfiguration(config);
+                global::G.ConfigApplier.A(result);
+            }
+            catch (Exception ex)
+            {
+                ErrorReporter.b().b(ex);
+            }
         }
         private async void TestSentinelConfig()
         {
@@ -166,7 +173,8 @@ namespace App.HtmlView
         {
             // The image is decoded through NSImage and flattened to a CGImage at its natural size,
             // because LiteHtml draws with CoreGraphics.
-            var image = new NSImage(NSData.FromStream(resources.B(path)));
+            using var stream = resources.B(path);
+            var image = new NSImage(NSData.FromStream(stream));
             var rect = new CGRect(new CGPoint(0f, 0f), image.Size);
             var cgImage = image.AsCGImage(ref rect, null, null);
             return new ImageHolder { Image = cgImage, Size = image.Size };
