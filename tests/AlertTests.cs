@@ -15,6 +15,7 @@ using PingHistory;
 using PacketInformation = Seldevel.PacketGenerator.PacketInformation;
 using Seldevel.Alerts;
 using Seldevel.Alerts.Actions;
+using Seldevel.Alerts.Conditions;
 using Seldevel.Controller;
 using Seldevel.Settings;
 using Utils;
@@ -202,8 +203,8 @@ namespace Tests
         [Theory]
         [InlineData("FAIR", 5f, false)]
         [InlineData("FAIR", null, true)]
-        [InlineData("FAIR", 200f, false)]
-        [InlineData("POOR", 200f, true)]
+        [InlineData("FAIR", 200f, true)]
+        [InlineData("POOR", 200f, false)]
         public void QualityThresholdScoresTheWindowOfTraces(string thresholdType, float? latency, bool high)
         {
             // Nine traces before the collector's own: low latency (Good), lost (Poor) or 200 ms (Fair).
@@ -225,6 +226,17 @@ namespace Tests
 
             Assert.Empty(errors);
             Assert.Equal(high ? At(0) : At(), HighTraces());
+        }
+
+        [Fact]
+        public void MOSConditionsScoringTogetherOnTheSharedEngineGetTheSameScore()
+        {
+            double alone = new MOSCondition().CalculateValue(null);
+
+            var scores = Enumerable.Range(0, 4).AsParallel().WithDegreeOfParallelism(4)
+                .SelectMany(_ => Enumerable.Range(0, 500).Select(i => new MOSCondition().CalculateValue(null)).ToList()).ToList();
+
+            Assert.All(scores, score => Assert.Equal(alone, score));
         }
 
         [Fact]

@@ -46,14 +46,32 @@ namespace Tests
         }
 
         [Fact]
+        public void RecentReadsFromTheCacheKeepWithinTheirBounds()
+        {
+            var cache = NewCache(new List<(DateTime, DateTime)>());
+            var from = new DateTime(2026, 1, 1, 10, 0, 0, DateTimeKind.Utc);
+            cache.GetRange(from, from.AddMinutes(14));
+
+            // 10:05 and 10:06 share a bucket with the earliest bound 10:07, 10:08 and 10:09 with
+            // the latest bound 10:08.
+            Assert.Equal(Enumerable.Range(7, 6).Select(m => from.AddMinutes(m)), cache.GetRecentBefore(from.AddMinutes(13), 10, from.AddMinutes(7)));
+            Assert.Equal(Enumerable.Range(2, 6).Select(m => from.AddMinutes(m)), cache.GetRecentAfter(from.AddMinutes(2), 10, from.AddMinutes(8)));
+        }
+
+        [Fact]
         public void FailedLoadMakesLaterReadsOfItsBucketsThrow()
         {
             var cache = NewCache(new List<(DateTime, DateTime)>());
-            cache.LoadRange = (from, to) => throw new InvalidOperationException("store down");
+            var load = cache.LoadRange;
+            // The load fails midway, after 10:00 to 10:02 reached their bucket.
+            cache.LoadRange = (from, to) => load(from, to).Select(t => t.Minute < 3 ? t : throw new InvalidOperationException("store down"));
             var from = new DateTime(2026, 1, 1, 10, 0, 0, DateTimeKind.Utc);
 
             Assert.Throws<InvalidOperationException>(() => cache.GetRange(from, from.AddMinutes(1)));
             Assert.Throws<CacheException>(() => cache.GetRange(from, from.AddMinutes(1)));
+            Assert.Throws<CacheException>(() => cache.GetRecentBefore(from.AddMinutes(3), 2, from));
+            Assert.Throws<CacheException>(() => cache.GetRecentAfter(from, 2, from.AddMinutes(3)));
+            Assert.Empty(cache.GetAllCached());
         }
     }
 }

@@ -188,6 +188,36 @@ namespace Tests
         }
 
         [Fact]
+        public void ATraceQueuedWhileABatchSubscriberFailsIsStillDelivered()
+        {
+            this.WriteSessions(("s1", 0));
+            this.Start();
+            int traces = 0, delivered = 0;
+            var release = new ManualResetEventSlim();
+            this.service.SubscribeTraceCompleted(args => Interlocked.Increment(ref traces));
+            // The first batch is held until a later trace is queued, then its subscriber throws.
+            this.service.SubscribeBatchTraceCompleted(items =>
+            {
+                if (Interlocked.Add(ref delivered, items.Length) == items.Length && release.Wait(10000))
+                {
+                    throw new InvalidOperationException();
+                }
+            });
+
+            HardCollector collector = this.Collector("s1");
+            collector.Start();
+            WaitFor(() => delivered > 0);
+            WaitFor(() => traces > delivered);
+            Thread.Sleep(200);
+            collector.Stop();
+            release.Set();
+            WaitFor(() => delivered == traces);
+
+            Assert.True(traces > 1);
+            Assert.Equal(traces, delivered);
+        }
+
+        [Fact]
         public void UseMagHubConfigUrlStoresAValidUrlAndRebuildsTheSentinels()
         {
             this.Start(false);

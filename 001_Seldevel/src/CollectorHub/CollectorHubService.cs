@@ -503,16 +503,16 @@ namespace CollectorHub
                     // This is null unless the args are the extended type.
                     batchArgs.a((args as E.ExtendedTraceArgs)?.YH);
                     this.pendingBatch.Add(batchArgs);
+
+                    // The dispatcher ends under this lock too, so a trace either finds it running
+                    // or starts one here.
+                    if (this.aGw == null)
+                    {
+                        this.aGw = Task.Run(new Func<Task>(this.DispatchBatchesAsync));
+                    }
                 }
 
                 this.batchSignal.Set();
-
-                // This check and the assignment below are not atomic. The dispatcher only ever
-                // reads the list under the lock, so everything it drains is delivered.
-                if (this.aGw == null)
-                {
-                    this.aGw = Task.Run(new Func<Task>(this.DispatchBatchesAsync));
-                }
             }
         }
 
@@ -524,45 +524,58 @@ namespace CollectorHub
         /// </summary>
         private async Task DispatchBatchesAsync()
         {
-            while (true)
+            try
             {
-                try
+                while (true)
                 {
-                    await Task.Delay(TimeSpan.FromSeconds(this.autoStart ? 0 : 3));
-                    // An empty list ends the dispatcher. The next queued trace then starts a new
-                    // one, because aGw is cleared below.
-                    if (this.pendingBatch.Count == 0) break;
-                    // The signal is set after every add, so this wait only blocks if another pass
-                    // already drained and reset it.
-                    await this.batchSignal.WaitAsync();
-                    IBatchTraceCompleteArgs[] batch;
-                    lock (this.pendingBatch)
+                    try
                     {
-                        // The copy, reset and clear happen under the same lock the producer holds
-                        // while adding. An item is therefore either in this batch or still in the
-                        // list for the next pass.
-                        batch = this.pendingBatch.ToArray();
-                        this.batchSignal.Reset();
-                        this.pendingBatch.Clear();
+                        await Task.Delay(TimeSpan.FromSeconds(this.autoStart ? 0 : 3));
+                        // An empty list ends the dispatcher. The next queued trace then starts a new
+                        // one, because aGw is cleared below.
+                        if (this.pendingBatch.Count == 0) break;
+                        // The signal is set after every add, so this wait only blocks if another pass
+                        // already drained and reset it.
+                        await this.batchSignal.WaitAsync();
+                        IBatchTraceCompleteArgs[] batch;
+                        lock (this.pendingBatch)
+                        {
+                            // The copy, reset and clear happen under the same lock the producer holds
+                            // while adding. An item is therefore either in this batch or still in the
+                            // list for the next pass.
+                            batch = this.pendingBatch.ToArray();
+                            this.batchSignal.Reset();
+                            this.pendingBatch.Clear();
+                        }
+
+                        this.aGe?.Invoke(batch);
+                    }
+                    finally
+                    {
+                        // This also resets if the subscriber throws, but not while traces wait in
+                        // the list: their producers set the signal for them.
+                        lock (this.pendingBatch)
+                        {
+                            if (this.pendingBatch.Count == 0) this.batchSignal.Reset();
+                        }
                     }
 
-                    this.aGe?.Invoke(batch);
-                }
-                finally
-                {
-                    // This also resets if the subscriber throws. The exception still leaves the
-                    // loop, and aGw below is then not cleared.
-                    this.batchSignal.Reset();
-                }
-
-                if (this.autoStart)
-                {
-                    break;
+                    if (this.autoStart)
+                    {
+                        break;
+                    }
                 }
             }
-
-            // Clearing this lets QueueTraceForBatch start a new dispatcher for later traces.
-            this.aGw = null;
+            finally
+            {
+                // This also runs when a subscriber throws. Traces queued after the last pass
+                // found this dispatcher running, so they get a new one; else clearing this lets
+                // QueueTraceForBatch start one for later traces.
+                lock (this.pendingBatch)
+                {
+                    this.aGw = this.pendingBatch.Count > 0 ? Task.Run(new Func<Task>(this.DispatchBatchesAsync)) : null;
+                }
+            }
         }
 
         public void NotifyQualityChanged(IQualityChangedEvent[] events)
@@ -999,7 +1012,7 @@ namespace CollectorHub
             }
             catch (Exception ex)
             {
-                this.aGH(ex);
+                this.aGH?.Invoke(ex);
             }
         }
 

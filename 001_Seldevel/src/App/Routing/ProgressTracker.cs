@@ -93,6 +93,7 @@ namespace App.Routing
         {
             string text = null;
             float num = 0f;
+            ProgressInfo aggregate = null;
             lock (GetChildren())
             {
                 if (GetAggregate() == null)
@@ -117,13 +118,14 @@ namespace App.Routing
                         lastUpdateTicks = now;
                         lastFraction = num;
                         text = string.Format(AlertText.Gt(), GetAggregate().CompletedOperations, GetAggregate().TotalOperations);
+                        aggregate = GetAggregate();
                     }
                 }
             }
             // The update is raised outside the lock to avoid calling out while holding it.
             if (text != null)
             {
-                GetAggregate().UpdateProgress(num * 100f, text);
+                aggregate.UpdateProgress(num * 100f, text);
             }
         }
     }

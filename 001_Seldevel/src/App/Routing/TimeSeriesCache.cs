@@ -308,8 +308,8 @@ namespace App.Routing
         }
 
         /// <summary>
-        /// Walks buckets backwards from the one holding the tick before cutoff; any missing or
-        /// loading bucket falls back to a full GetRange.
+        /// Walks buckets backwards from the one holding the tick before cutoff; any missing,
+        /// loading or failed bucket falls back to a full GetRange.
         /// </summary>
         public List<T> GetRecentBefore(DateTime cutoff, int count, DateTime earliest)
         {
@@ -327,15 +327,15 @@ namespace App.Routing
                 {
                     if (buckets.TryGetValue(i, out var bucket))
                     {
-                        if (bucket.loading != null)
+                        if (bucket.loading != null || bucket.failed)
                         {
                             complete = false;
                             break;
                         }
                         bucket.LastAccessUtc = DateTime.UtcNow;
-                        // Takes the newest items before cutoff, up to what is still needed,
-                        // keeping them in ascending order.
-                        var found = bucket.Items?.Where((T item) => GetTimestamp(item) < cutoff).Reverse().Take(count - list.Count)
+                        // Takes the newest items from earliest to before cutoff, up to what is
+                        // still needed, keeping them in ascending order.
+                        var found = bucket.Items?.Where((T item) => GetTimestamp(item) >= earliest && GetTimestamp(item) < cutoff).Reverse().Take(count - list.Count)
                             .Reverse()
                             .ToList();
                         if ((found?.Count ?? 0) > 0)
@@ -370,7 +370,7 @@ namespace App.Routing
         }
 
         /// <summary>
-        /// Skips buckets still loading so partial loads are not returned.
+        /// Skips buckets still loading or failed so partial loads are not returned.
         /// </summary>
         public List<T> GetAllCached()
         {
@@ -383,7 +383,7 @@ namespace App.Routing
             {
                 foreach (KeyValuePair<int, Bucket> entry in buckets)
                 {
-                    if (entry.Value.loading == null && entry.Value.Items != null)
+                    if (entry.Value.loading == null && !entry.Value.failed && entry.Value.Items != null)
                     {
                         list.AddRange(entry.Value.Items);
                     }
@@ -418,8 +418,8 @@ namespace App.Routing
         }
 
         /// <summary>
-        /// Walks buckets forward from from; any missing or loading bucket falls back to a full
-        /// GetRange and its first count items.
+        /// Walks buckets forward from from; any missing, loading or failed bucket falls back to a
+        /// full GetRange and its first count items.
         /// </summary>
         public List<T> GetRecentAfter(DateTime from, int count, DateTime latest)
         {
@@ -437,13 +437,13 @@ namespace App.Routing
                 {
                     if (buckets.TryGetValue(i, out var bucket))
                     {
-                        if (bucket.loading != null)
+                        if (bucket.loading != null || bucket.failed)
                         {
                             complete = false;
                             break;
                         }
                         bucket.LastAccessUtc = DateTime.UtcNow;
-                        var found = bucket.Items?.Where((T item) => GetTimestamp(item) >= from).Take(count - list.Count).ToList();
+                        var found = bucket.Items?.Where((T item) => GetTimestamp(item) >= from && GetTimestamp(item) < latest).Take(count - list.Count).ToList();
                         if ((found?.Count ?? 0) > 0)
                         {
                             list.AddRange(found);

@@ -91,9 +91,8 @@ namespace Seldevel.Alerts.Actions
         {
             string lines = RenderTemplate(EntryTemplate, dataSource);
 
-            // Splitting on both characters turns each CRLF into an extra empty entry, which is
-            // written as a blank line.
-            return lines.Split(new[] { '\n', '\r' });
+            // A CRLF is one line break, like a lone LF or CR.
+            return lines.Split(new[] { "\r\n", "\n", "\r" }, StringSplitOptions.None);
         }
 
         private void AddTraceDataToTemplateSource(LogTemplateDataSource dataSource, TimeSlot sampleSet)

@@ -109,14 +109,14 @@ namespace Seldevel.Alerts.Conditions
 
 			    var script = calculatedColumn.CalculationDef.Value<string>("Script");
 
-			    // The script is executed before the lock, so it defines "calculate" on the shared
-			    // engine outside the section that sets inputs and invokes it.
-			    this.Engine.Execute(script);
-
 			    this.StatsNeeded = calculatedColumn.CalculationDef["StatsNeeded"].Values<string>().ToArray();
 
 				lock (this.Engine)
 				{
+					// The script defines "calculate" on the shared engine, in the same section
+					// that sets its inputs and invokes it.
+					this.Engine.Execute(script);
+
 					// Each name in StatsNeeded becomes a script global holding that stat's value.
 					// These are read from the Stats property, not from the stats parameter.
 					foreach (string definition in StatsNeeded)

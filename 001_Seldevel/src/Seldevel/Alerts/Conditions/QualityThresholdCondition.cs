@@ -10,7 +10,7 @@ using App.Alerts;
 namespace Seldevel.Alerts.Conditions
 {
     /// <summary>
-    /// Alerts when the quality category reaches the configured ThresholdType. "POOR" (any case)
+    /// Alerts when the quality category reaches the configured ThresholdType. "FAIR" (any case)
     /// raises High on both Fair and Poor, and any other value raises High only on Poor.
     /// </summary>
     [Obfuscation(ApplyToMembers = true)]
@@ -102,7 +102,7 @@ namespace Seldevel.Alerts.Conditions
 
                     case QualityCategoryPS.Fair:
                     case QualityCategoryPS.Poor:
-                        if (string.Equals(ThresholdType, "POOR", StringComparison.OrdinalIgnoreCase) || scoredLevel == QualityCategoryPS.Poor)
+                        if (string.Equals(ThresholdType, "FAIR", StringComparison.OrdinalIgnoreCase) || scoredLevel == QualityCategoryPS.Poor)
                         {
                             CurrentConditionState = AlertLevel.High;
                         }
